@@ -1,0 +1,47 @@
+using Game;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace GUI
+{
+	public class SettingsPanel : MonoBehaviour
+	{
+		public Tumbler musicTumbler;
+
+		public Tumbler soundTumbler;
+
+		public Tumbler joystickTumbler;
+
+		public Button backButton;
+
+		public SettingsPanel()
+		{
+		}
+
+		public void OnBackClick()
+		{
+			GameData gameDatum = GameData.Instance;
+			// Option 1 means off and every other option means on. For the joystick, option 1 means
+			// left.
+			bool flag = (this.musicTumbler.curOption == 1 ? 0 : 1) != 0;
+			gameDatum.Music = flag;
+			GameData gameDatum1 = GameData.Instance;
+			bool flag1 = (this.soundTumbler.curOption == 1 ? 0 : 1) != 0;
+			gameDatum1.Sound = flag1;
+			GameData.Instance.joyOnLeft = (this.joystickTumbler.curOption != 1 ? 0 : 1) != 0;
+			GameData.Instance.SaveGame();
+			SoundManager.Instance.PlayClick();
+			base.GetComponentInParent<UIPanel>().Close();
+		}
+
+		/// <summary>
+		/// Fills the tumblers from saved settings using the reverse of the mapping in OnBackClick.
+		/// </summary>
+		private void OnLevelWasLoaded()
+		{
+			this.musicTumbler.curOption = (!GameData.Instance.Music ? 1 : 0);
+			this.soundTumbler.curOption = (!GameData.Instance.Sound ? 1 : 0);
+			this.joystickTumbler.curOption = (!GameData.Instance.joyOnLeft ? 0 : 1);
+		}
+	}
+}

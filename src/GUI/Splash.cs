@@ -1,0 +1,24 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace GUI
+{
+	public class Splash : MonoBehaviour
+	{
+		public Splash()
+		{
+		}
+
+		/// <summary>
+		/// Hands over to the main menu as soon as this scene starts.
+		/// </summary>
+		private void Start()
+		{
+			SceneManager.LoadScene("MainMenu");
+		}
+
+		private void Update()
+		{
+		}
+	}
+}
