@@ -1,3 +1,4 @@
+using Game;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -6,11 +7,14 @@ namespace GUI
     public class MenuButton : MonoBehaviour
     {
         /// <summary>
-        /// Loads the level selection scene by name, so that name must exist in the build settings.
+        /// Loads the main menu, which reopens the multiplayer panel or the mode panel and its
+        /// level list.
         /// </summary>
         public void BackToMenu()
         {
-            SceneManager.LoadScene("SelectLevel");
+            GameData.Instance.AutoShowMultiplayerPanel = GameData.Instance.MultiplayerMode;
+            GameData.Instance.AutoShowLevelsPanel = !GameData.Instance.MultiplayerMode;
+            SceneManager.LoadScene("MainMenu");
         }
     }
 }

@@ -10,9 +10,9 @@ namespace GUI
         {
             SoundManager.Instance.PlayClick();
             Scene s = SceneManager.GetActiveScene();
-            // Level scenes are assumed to sit before the trailing nonLevelScenes entries in build
-            // order; past that, play wraps to build index 2.
-            if (s.buildIndex <= SceneManager.sceneCountInBuildSettings - GameData.Instance.nonLevelScenes)
+            // Level scenes follow the nonLevelScenes entries in build order; after the last level,
+            // play wraps to the first.
+            if (s.buildIndex < SceneManager.sceneCountInBuildSettings - 1)
             {
                 SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex + 1);
                 // Set right after the load call; LevelManager.Instance must survive the scene
@@ -21,7 +21,7 @@ namespace GUI
             }
             else 
             {
-                SceneManager.LoadScene(2);
+                SceneManager.LoadScene(GameData.Instance.nonLevelScenes);
                 LevelManager.Instance.paused = false;
             }
         }

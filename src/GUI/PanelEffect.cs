@@ -27,10 +27,8 @@ namespace GUI
             yield return new WaitForSeconds(.01f);
             while (panel_tform.position != pos)
             {
-                // The y value lerps between the target y and zero rather than from the current y,
-                // so y does not approach the target over time; the loop ends only when position
-                // matches pos exactly.
-                panel_tform.position = new Vector3(Mathf.Lerp(panel_tform.position.x, pos.x, speed), Mathf.Lerp(pos.y, 0f, speed), 0);
+                // The loop ends once position matches pos within Vector3's tolerance.
+                panel_tform.position = new Vector3(Mathf.Lerp(panel_tform.position.x, pos.x, speed), Mathf.Lerp(panel_tform.position.y, pos.y, speed), 0);
                 Debug.Log(panel_tform.position);
                 yield return null;
             }

@@ -17,6 +17,16 @@ namespace GUI
 		{
 		}
 
+		/// <summary>
+		/// The buttons stand in level order, so the sibling index is the level's index.
+		/// </summary>
+		private void Start()
+		{
+			int level = base.transform.GetSiblingIndex();
+			this.sceneIndex = GameData.Instance.nonLevelScenes + level;
+			this.lockedImage.enabled = GameData.Instance.Levels[level].locked;
+		}
+
 		public void LoadLevel()
 		{
 			SoundManager.Instance.PlayClick();

@@ -1,0 +1,7 @@
+namespace Game
+{
+	public static class BackgroundStyle
+	{
+		public const int Default = 0;
+	}
+}
