@@ -180,6 +180,7 @@ public class MenuTests : Stage
         UIPanel panel = Panel("Selectors");
         SelectorPanel selectors = panel.gameObject.AddComponent<SelectorPanel>();
         selectors.caption = Make("Caption", panel.transform, typeof(Text), typeof(LocaleString)).GetComponent<Text>();
+        selectors.caption.GetComponent<LocaleString>().Key = "PvP";
         Selector[] four = Enumerable.Range(0, 4).Select(i => Add<Selector>(panel.transform)).ToArray();
         foreach (Selector selector in four)
         {
