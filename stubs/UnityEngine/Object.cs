@@ -145,8 +145,6 @@ namespace UnityEngine
 
         public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
-        internal override bool Gone => destroyed;
-
         public void SetActive(bool value)
         {
             activeSelf = value;
