@@ -20,18 +20,17 @@ public class LevelTests : Stage
             spawner.enemiesPrefabs = new[] { Host.Prefab(() => Fighter("Enemy", Vector3.zero, false).gameObject) };
             spawner.bossesPrefabs = new[] { Host.Prefab(() => Fighter("Boss", Vector3.zero, false).gameObject) };
         });
+        Host.Frame(31);
         for (int wave = 1; wave <= 11; wave++)
         {
-            Host.Frame(31);
             Assert.Equal("Wave " + wave, spawner.enemyNumText.text);
             EnemyAI[] alive = Object.FindObjectsOfType<EnemyAI>();
             Assert.Equal(wave < 11 ? 1 : 2, alive.Length);
             Assert.Equal(wave == 10 ? "Boss(Clone)" : "Enemy(Clone)", alive[0].name);
             foreach (EnemyAI enemy in alive)
-            {
                 enemy.GetComponent<StickMan>().Hit(1);
-                Object.Destroy(enemy.gameObject);
-            }
+            Host.Frame(121);
+            Assert.All(alive, enemy => Assert.True(enemy == null));
         }
     }
 

@@ -4,7 +4,8 @@ namespace Game
 {
 	/// <summary>
 	/// Health of a fighter, on its root. An enemy (an EnemyAI under it) that dies is taken off
-	/// LevelManager's count of living enemies.
+	/// LevelManager's count of living enemies. A fighter that EnemiesSpawner made is removed 2 s
+	/// after it dies, so the waves find room to spawn.
 	/// </summary>
 	public class StickMan : MonoBehaviour
 	{
@@ -26,6 +27,8 @@ namespace Game
 				dead = true;
 				if (GetComponentInChildren<EnemyAI>() != null)
 					LevelManager.Instance.enemiesAlive--;
+				if (spawned)
+					Destroy(gameObject, 2f);
 			}
 		}
 	}

@@ -24,7 +24,7 @@ namespace UnityEngine
         public Vector2 position { get => transform.position; set => transform.position = value; }
 
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) =>
-            velocity += force / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1f);
+            velocity += isKinematic ? Vector2.zero : force / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1f);
 
         public void AddForceAtPosition(Vector2 force, Vector2 position, ForceMode2D mode = ForceMode2D.Force) => AddForce(force, mode);
     }
