@@ -29,8 +29,9 @@ public class LevelTests : Stage
             Assert.Equal(wave == 10 ? "Boss(Clone)" : "Enemy(Clone)", alive[0].name);
             foreach (EnemyAI enemy in alive)
                 enemy.GetComponent<StickMan>().Hit(1);
-            Host.Frame(121);
+            Host.Frame();
             Assert.All(alive, enemy => Assert.True(enemy == null));
+            Host.Frame(120);
         }
     }
 

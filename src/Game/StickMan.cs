@@ -4,8 +4,9 @@ namespace Game
 {
 	/// <summary>
 	/// Health of a fighter, on its root. An enemy (an EnemyAI under it) that dies is taken off
-	/// LevelManager's count of living enemies. A fighter that EnemiesSpawner made is removed 2 s
-	/// after it dies, so the waves find room to spawn.
+	/// LevelManager's count of living enemies. A fighter that EnemiesSpawner made is removed as it
+	/// dies (at the end of that frame, so the hit's blood, sound and text still come), so the next
+	/// wave finds room to spawn.
 	/// </summary>
 	public class StickMan : MonoBehaviour
 	{
@@ -28,7 +29,7 @@ namespace Game
 				if (GetComponentInChildren<EnemyAI>() != null)
 					LevelManager.Instance.enemiesAlive--;
 				if (spawned)
-					Destroy(gameObject, 2f);
+					Destroy(gameObject);
 			}
 		}
 	}
