@@ -163,6 +163,7 @@ public class FightTests : Stage
             t.position += new Vector3(3, 0, 0);
         Host.Frame(600);
         Assert.Equal(size, Find<Camera>("Camera").orthographicSize, 2);
+        Assert.Equal(enemyX / 2, Find<Camera>("Camera").transform.position.x, 2);
     }
 
     [Fact]
@@ -170,10 +171,16 @@ public class FightTests : Stage
     {
         Duel(5);
         Camera2DFollow cam = Find<Camera2DFollow>("Camera");
-        float furthest = 0;
-        for (int i = 0; i < 120; i++, Host.Frame())
-            furthest = Math.Min(furthest, cam.transform.position.x);
-        Assert.True(furthest < -0.45f);
+        Host.Frame(600);
+        foreach (Transform t in new[] { p1.transform, enemy.transform })
+            t.position += new Vector3(2, 0, 0);
+        float furthest = 0, late = 0;
+        for (int i = 0; i < 900; i++, Host.Frame())
+        {
+            furthest = Math.Max(furthest, cam.transform.position.x);
+            late = i < 600 ? 0 : Math.Max(late, Math.Abs(cam.transform.position.x - 3));
+        }
+        Assert.True(furthest > 3.45f && late < 0.01f);
 
         cam.ZoomIn = true;
         cam.hitPosition = new Vector3(-4, 3, 0);

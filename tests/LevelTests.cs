@@ -31,8 +31,10 @@ public class LevelTests : Stage
                 enemy.GetComponent<StickMan>().Hit(1);
             Host.Frame();
             Assert.All(alive, enemy => Assert.True(enemy == null));
+            if (wave == 11) spawner.curWave = 200;
             Host.Frame(120);
         }
+        Assert.Equal("Wave 201", spawner.enemyNumText.text);
     }
 
     [Fact]

@@ -335,8 +335,8 @@ public class MenuTests : Stage
     {
         PanelEffect effect = Add<PanelEffect>();
         effect.moveSpeed = 0.5f;
-        effect.ActivateEffect(new Vector3(100, 50, 0));
+        effect.ActivateEffect(new Vector3(100, 50, 5));
         Host.Frame(60);
-        Assert.True(effect.transform.position == new Vector3(100, 50, 0));
+        Assert.True(effect.transform.position == new Vector3(100, 50, 5));
     }
 }

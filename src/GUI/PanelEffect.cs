@@ -28,7 +28,7 @@ namespace GUI
             while (panel_tform.position != pos)
             {
                 // The loop ends once position matches pos within Vector3's tolerance.
-                panel_tform.position = new Vector3(Mathf.Lerp(panel_tform.position.x, pos.x, speed), Mathf.Lerp(panel_tform.position.y, pos.y, speed), 0);
+                panel_tform.position = new Vector3(Mathf.Lerp(panel_tform.position.x, pos.x, speed), Mathf.Lerp(panel_tform.position.y, pos.y, speed), Mathf.Lerp(panel_tform.position.z, pos.z, speed));
                 Debug.Log(panel_tform.position);
                 yield return null;
             }

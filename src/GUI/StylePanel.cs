@@ -40,6 +40,7 @@ namespace GUI
 
 		public void OnColorThemeClick()
 		{
+			SoundManager.Instance.PlayClick();
 			this.buttons[GameData.Instance.backgroundStyle].GetComponentInChildren<Text>().color = Color.black;
 			GameData.Instance.backgroundStyle = 2;
 			this.SetPointer();

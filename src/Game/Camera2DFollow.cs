@@ -75,8 +75,6 @@ public class Camera2DFollow : MonoBehaviour
                 cam.orthographicSize = Mathf.Lerp(cam.orthographicSize, Mathf.Clamp(curOrthoSize, minOrthoSize, maxOrthoSize), Time.deltaTime * ZoomSpeed * 0.05f);
         }
         else {
-            // The delta is measured against the camera's last position, not the last target
-            // position, because m_LastTargetPosition is written from transform.position below.
             float xMoveDelta = (hitPosition - m_LastTargetPosition).x;
             bool updateLookAheadTarget = Mathf.Abs(xMoveDelta) > lookAheadMoveThreshold;
 
@@ -101,32 +99,30 @@ public class Camera2DFollow : MonoBehaviour
             cam.orthographicSize = Mathf.Lerp(cam.orthographicSize, minOrthoSize, Time.deltaTime * ZoomSpeed);
         }
 		
-		m_LastTargetPosition = transform.position;
+		m_LastTargetPosition = ZoomIn ? hitPosition : GetVectorPosition();
 	}
 
     Vector3 resultVector = Vector3.zero;
     float maxDistance = 0;
 
     /// <summary>
-    /// Running blend, not a true mean: each live fighter pulls the result toward itself by 1/summ,
-    /// with summ counting null-skipped and dead entries too. Dead fighters still raise summ but add
-    /// no pull.
+    /// Running mean of the live fighters, enemies and players alike; summ counts the live ones.
     /// </summary>
     private Vector3 GetVectorPosition()
     {
         resultVector = Vector3.zero;
         maxDistance = 0;
-        int summ = 1;
+        int summ = 0;
 
         foreach (EnemyAI enemy in LevelManager.Instance.enemies)
         {
             if (enemy == null)
                 continue;
-            summ++;
 
             if (!enemy.GetComponentInParent<StickMan>().dead)
             {
-                resultVector = ((resultVector) + (enemy.transform.position)) / summ;
+                summ++;
+                resultVector += ((enemy.transform.position) - (resultVector)) / summ;
 
                 if ((resultVector - (enemy.transform.position)).magnitude > maxDistance)
                 {
@@ -135,20 +131,15 @@ public class Camera2DFollow : MonoBehaviour
             }
         }
 
-        // The player loop restarts the weight at 1, so players get a larger share than enemies in
-        // the blend.
-        summ = 1;
-
         foreach (PlayerController controller in LevelManager.Instance.players)
         {
             if (controller == null)
                 continue;
 
-            summ++;
-
             if (!controller.GetComponentInParent<StickMan>().dead)
             {
-                resultVector = ((resultVector) + (controller.transform.position)) / summ;
+                summ++;
+                resultVector += ((controller.transform.position) - (resultVector)) / summ;
 
                 if ((resultVector - (controller.transform.position)).magnitude > maxDistance)
                 {

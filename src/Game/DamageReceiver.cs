@@ -42,9 +42,9 @@ public class DamageReceiver : MonoBehaviour {
 			stickMan.Hit (damage);
 		//change color
 		if (sprite != null)
-			sprite.color =  new Color(255,0,0);
+			sprite.color =  new Color(1,0,0);
 		if (line != null)
-			line.SetColors(new Color(255,0,0), new Color(255,0,0));
+			line.SetColors(new Color(1,0,0), new Color(1,0,0));
 	    
 		if (sprite != null) {
 			StopAllCoroutines ();

@@ -45,9 +45,10 @@ public class EnemiesSpawner : MonoBehaviour {
 		// 19 spawn 2, and so on.
 		qEnemies = (curWave / 10) + 1;
 		curWave++;
-		// Retries random points until enough are at least 4.5 units from every fighter; if no such
-		// point exists this loop never ends.
-		while (LevelManager.Instance.enemiesAlive < qEnemies) {
+		// Retries random points until enough are at least 4.5 units from every fighter; after 1000
+		// misses in a row the wave keeps the enemies that found room.
+		int misses = 0;
+		while (LevelManager.Instance.enemiesAlive < qEnemies && misses < 1000) {
 			EnemyAI[] enems = FindObjectsOfType<EnemyAI>();
 			PlayerController[] plys = FindObjectsOfType<PlayerController>();
 			bool spawnEnem = true;
@@ -62,6 +63,7 @@ public class EnemiesSpawner : MonoBehaviour {
 					spawnEnem = false;
 				}
 			}
+			misses = spawnEnem ? 0 : misses + 1;
 			if(spawnEnem) {	
 				// Every tenth wave spawns a boss; a roll matching either player's hero falls back
 				// to index 0.
