@@ -99,7 +99,7 @@ public class Camera2DFollow : MonoBehaviour
             cam.orthographicSize = Mathf.Lerp(cam.orthographicSize, minOrthoSize, Time.deltaTime * ZoomSpeed);
         }
 		
-		m_LastTargetPosition = ZoomIn ? hitPosition : GetVectorPosition();
+		m_LastTargetPosition = ZoomIn ? hitPosition : resultVector;
 	}
 
     Vector3 resultVector = Vector3.zero;
