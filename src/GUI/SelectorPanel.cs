@@ -26,10 +26,6 @@ namespace GUI
 
 		public Button startButton;
 
-		public SelectorPanel()
-		{
-		}
-
 		/// <summary>
 		/// Dispatches on the mode flags. Multiplayer needs a nickname longer than two characters,
 		/// or nothing happens. Endless with two players starts two-player endless, endless alone

@@ -14,10 +14,6 @@ namespace GUI
 
 		public Button backButton;
 
-		public SettingsPanel()
-		{
-		}
-
 		public void OnBackClick()
 		{
 			GameData gameDatum = GameData.Instance;

@@ -5,10 +5,6 @@ namespace GUI
 {
 	public class Splash : MonoBehaviour
 	{
-		public Splash()
-		{
-		}
-
 		/// <summary>
 		/// Hands over to the main menu as soon as this scene starts.
 		/// </summary>

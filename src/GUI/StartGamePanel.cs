@@ -12,10 +12,6 @@ namespace GUI
 
 		public bool TwoPlayersPanel;
 
-		public StartGamePanel()
-		{
-		}
-
 		public void OnBackClick()
 		{
 			SoundManager.Instance.PlayClick();

@@ -17,10 +17,6 @@ namespace GUI
 
 		private GoogleAnalyticsV4 GA;
 
-		public StylePanel()
-		{
-		}
-
 		public void OnBackClick()
 		{
 			// Style changes are only written out here.

@@ -8,10 +8,6 @@ namespace GUI
 	{
 		private Text textField;
 
-		public TextColor()
-		{
-		}
-
 		private void Start()
 		{
 			this.textField = base.GetComponent<Text>();

@@ -10,10 +10,6 @@ namespace GUI
 
 		private float time;
 
-		public Timer()
-		{
-		}
-
 		/// <summary>
 		/// Counts only while the level is active and not completed, so time before start and after
 		/// finishing is not added.

@@ -40,10 +40,6 @@ namespace GUI
 			}
 		}
 
-		public Tumbler()
-		{
-		}
-
 		public void OnLeftClick()
 		{
 			SoundManager.Instance.PlayClick();

@@ -22,10 +22,6 @@ namespace GUI
 
 		private RectTransform PanelRect;
 
-		public UIPanel()
-		{
-		}
-
 		private void Awake()
 		{
 			this.PanelRect = (RectTransform)base.transform;

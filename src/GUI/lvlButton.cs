@@ -13,10 +13,6 @@ namespace GUI
 
 		internal int sceneIndex;
 
-		public lvlButton()
-		{
-		}
-
 		/// <summary>
 		/// The buttons stand in level order, so the sibling index is the level's index.
 		/// </summary>

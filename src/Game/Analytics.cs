@@ -10,10 +10,6 @@ namespace Game
 
 		public string sceneName;
 
-		public Analytics()
-		{
-		}
-
 		private void Start()
 		{
 			// Needs a GoogleAnalyticsV4 in the scene. The session is started and ended in the same
