@@ -35,8 +35,6 @@ namespace GUI
 			}
 			else if(GameData.Instance.EndlessMode)
 			{
-				
-				EnemiesSpawner spwn = FindObjectOfType<EnemiesSpawner>();
 				GetComponent<Text>().text = "You died!" ;
 			}
 		}

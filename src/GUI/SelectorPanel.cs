@@ -168,8 +168,7 @@ namespace GUI
 				{
 					// Picks one of Multiplayer1..MultiplayerN, for example 1..3 when onlineScenes
 					// is 3. When onlineScenes is 0, no scene loads.
-					int num = UnityEngine.Random.Range(1, GameData.Instance.onlineScenes + 1);
-					SceneManager.LoadScene(string.Concat("Multiplayer", num.ToString()));
+					SceneManager.LoadScene("Multiplayer" + UnityEngine.Random.Range(1, GameData.Instance.onlineScenes + 1));
 				}
 				return;
 			}

@@ -16,15 +16,11 @@ namespace GUI
 
 		public void OnBackClick()
 		{
-			GameData gameDatum = GameData.Instance;
 			// Option 1 means off and every other option means on. For the joystick, option 1 means
 			// left.
-			bool flag = (this.musicTumbler.curOption == 1 ? 0 : 1) != 0;
-			gameDatum.Music = flag;
-			GameData gameDatum1 = GameData.Instance;
-			bool flag1 = (this.soundTumbler.curOption == 1 ? 0 : 1) != 0;
-			gameDatum1.Sound = flag1;
-			GameData.Instance.joyOnLeft = (this.joystickTumbler.curOption != 1 ? 0 : 1) != 0;
+			GameData.Instance.Music = this.musicTumbler.curOption != 1;
+			GameData.Instance.Sound = this.soundTumbler.curOption != 1;
+			GameData.Instance.joyOnLeft = this.joystickTumbler.curOption == 1;
 			GameData.Instance.SaveGame();
 			SoundManager.Instance.PlayClick();
 			base.GetComponentInParent<UIPanel>().Close();

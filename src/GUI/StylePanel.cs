@@ -48,7 +48,7 @@ namespace GUI
 			this.buttons[GameData.Instance.backgroundStyle].GetComponentInChildren<Text>().color = Color.black;
 			GameData.Instance.backgroundStyle = 1;
 			this.SetPointer();
-			this.GA.LogEvent("Style", "WhiteStyleSelected", "Игрок выбрал белый стиль", (long)0);
+			this.GA.LogEvent("Style", "WhiteStyleSelected", "Игрок выбрал белый стиль", 0);
 		}
 
 		private void OnLevelWasLoaded()

@@ -20,8 +20,7 @@ namespace GUI
 			{
 				this.time += Time.fixedDeltaTime;
 				// One decimal place, for example 12.34 seconds shows as "12.3".
-				string str = string.Format("{0:f1}", this.time);
-				this.timeTextField.text = str;
+				this.timeTextField.text = string.Format("{0:f1}", this.time);
 			}
 		}
 

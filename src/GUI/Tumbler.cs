@@ -30,9 +30,9 @@ namespace GUI
 				this.CurOption = value;
 				if (this.curOption < 0)
 				{
-					this.curOption = (int)this.localeStrings.Length - 1;
+					this.curOption = this.localeStrings.Length - 1;
 				}
-				if (this.curOption > (int)this.localeStrings.Length - 1)
+				if (this.curOption > this.localeStrings.Length - 1)
 				{
 					this.curOption = 0;
 				}
@@ -46,10 +46,8 @@ namespace GUI
 			this.curOption--;
 			if (this.tumblerType == Tumbler.TumblerTypes.musicTumbler)
 			{
-				GameData gameDatum = GameData.Instance;
 				// Option 1 means off, matching SettingsPanel.
-				bool flag = (this.curOption == 1 ? 0 : 1) != 0;
-				gameDatum.Music = flag;
+				GameData.Instance.Music = this.curOption != 1;
 				// Music is applied immediately. Sound is only stored. The joystick choice takes
 				// effect only when SettingsPanel saves.
 				MusicManager.Instance.SetVolume();
@@ -57,9 +55,7 @@ namespace GUI
 			}
 			if (this.tumblerType == Tumbler.TumblerTypes.soundTumbler)
 			{
-				GameData gameDatum1 = GameData.Instance;
-				bool flag1 = (this.curOption == 1 ? 0 : 1) != 0;
-				gameDatum1.Sound = flag1;
+				GameData.Instance.Sound = this.curOption != 1;
 			}
 		}
 
@@ -69,17 +65,13 @@ namespace GUI
 			this.curOption++;
 			if (this.tumblerType == Tumbler.TumblerTypes.musicTumbler)
 			{
-				GameData gameDatum = GameData.Instance;
-				bool flag = (this.curOption == 1 ? 0 : 1) != 0;
-				gameDatum.Music = flag;
+				GameData.Instance.Music = this.curOption != 1;
 				MusicManager.Instance.SetVolume();
 				MusicManager.Instance.PlayAudio();
 			}
 			if (this.tumblerType == Tumbler.TumblerTypes.soundTumbler)
 			{
-				GameData gameDatum1 = GameData.Instance;
-				bool flag1 = (this.curOption == 1 ? 0 : 1) != 0;
-				gameDatum1.Sound = flag1;
+				GameData.Instance.Sound = this.curOption != 1;
 			}
 		}
 

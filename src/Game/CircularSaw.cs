@@ -65,7 +65,7 @@ public class CircularSaw : MonoBehaviour {
 	private IEnumerator Move(){
 		while (curDistance > 0.5f) {			
 			active = true;
-			body.velocity = (Vector2)(direction * speed);
+			body.velocity = direction * speed;
 			curDistance = Vector3.Distance(transform.localPosition, endPosition);
 			yield return new WaitForSeconds(0.02f);
 		}

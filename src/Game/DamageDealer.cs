@@ -80,7 +80,7 @@ public class DamageDealer : MonoBehaviour {
 		if (damager_type == elements.lightsaber)	
 			if (coll_dmgd != null)
 				if (coll_dmgd.damager_type == damager_type) {
-					GameObject prtcls = (GameObject)Instantiate (hitParticlesPrefab, hitPos, Quaternion.FromToRotation (Vector3.up, coll.contacts [0].normal));
+					GameObject prtcls = Instantiate (hitParticlesPrefab, hitPos, Quaternion.FromToRotation (Vector3.up, coll.contacts [0].normal));
 					Destroy (prtcls, 1);
 					SoundManager.Instance.PlayNoDamage();
 			}
@@ -91,14 +91,14 @@ public class DamageDealer : MonoBehaviour {
 				// The first six types, head to nunchaku, cannot hurt a steel-only receiver; spikes
 				// and later types can.
 				if ((int)damager_type < 6 && coll_dmgr.onlyForSteelArms) {
-					GameObject prtcls = (GameObject)Instantiate (hitParticlesPrefab, hitPos, Quaternion.FromToRotation (Vector3.up, coll.contacts [0].normal));
+					GameObject prtcls = Instantiate (hitParticlesPrefab, hitPos, Quaternion.FromToRotation (Vector3.up, coll.contacts [0].normal));
 					Destroy (prtcls, 1);
 					SoundManager.Instance.PlayNoDamage();
 				} else {
 					coll_dmgr.ReceiveDamage (hitPower * damage_koefs [(int)coll_dmgr.body_part]);
 
 					//blood particles
-					GameObject prtcls = (GameObject)Instantiate (bloodParticlesPrefab, hitPos, Quaternion.identity);
+					GameObject prtcls = Instantiate (bloodParticlesPrefab, hitPos, Quaternion.identity);
 					Destroy (prtcls, 1);
 					SoundManager.Instance.PlayHit();
                     if (hitTextPrefab)
@@ -122,7 +122,7 @@ public class DamageDealer : MonoBehaviour {
 
 			if (coll_dmgd != null && coll_dmgd.active)
 				if (coll_dmgd.damager_type == elements.stick) {
-					GameObject prtcls = (GameObject)Instantiate (hitParticlesPrefab, hitPos, Quaternion.FromToRotation (Vector3.up, coll.contacts [0].normal));
+					GameObject prtcls = Instantiate (hitParticlesPrefab, hitPos, Quaternion.FromToRotation (Vector3.up, coll.contacts [0].normal));
 					Destroy (prtcls, 1);
 					SoundManager.Instance.PlayNoDamage();
 				}
@@ -131,11 +131,11 @@ public class DamageDealer : MonoBehaviour {
 
 			//force adding to both objects
 			if (coll_rbody != null) {
-				coll_normal = ((Vector2)coll_rbody.position - hitPos).normalized; 
+				coll_normal = (coll_rbody.position - hitPos).normalized; 
 				coll_rbody.AddForceAtPosition (coll_normal * force, hitPos, ForceMode2D.Impulse);
 			}
 			if (rbody != null) {
-				normal = ((Vector2)rbody.position - hitPos).normalized; 
+				normal = (rbody.position - hitPos).normalized; 
 			// Weapons get no recoil impulse, only the body they strike.
 			if (tform.GetComponent<Weapon> () == null)				
 					rbody.AddForceAtPosition (normal * force, hitPos, ForceMode2D.Impulse);
@@ -153,7 +153,7 @@ public class DamageDealer : MonoBehaviour {
 
     void ShowHitText(Vector2 Pos, string Text)
     {
-        GameObject PopupText = (GameObject)Instantiate(hitTextPrefab);
+        GameObject PopupText = Instantiate(hitTextPrefab);
         PopupText.GetComponent<GUI.Popup>().collisionPoint = Pos;
         PopupText.GetComponent<GUI.Popup>().popupString = Text;
     }

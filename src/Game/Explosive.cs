@@ -71,7 +71,7 @@ namespace Game
 				if (Vector2.Distance (resp.transform.position, transform.position) < 4 && 
 				    resp.transform.tag != rootTag && resp.transform.GetComponent<StickPart>() != null) {
 					// then lets give it some damage and explosion force
-					GameObject blood = (GameObject)Instantiate (bloodParticlesPrefab, resp.transform.position + new Vector3 (0, 0, -0.1f), bloodParticlesPrefab.transform.rotation);
+					GameObject blood = Instantiate (bloodParticlesPrefab, resp.transform.position + new Vector3 (0, 0, -0.1f), bloodParticlesPrefab.transform.rotation);
 					blood.transform.parent = coll_tform;
 					Destroy (blood, 2);
 					// only if the enemies arent dead can get some damage
