@@ -22,7 +22,7 @@ namespace GUI
 			startSize = r_tform.sizeDelta;
 
 			// Black text on non-default backgrounds, white on the default one.
-			GetComponent<Text>().color = GameData.Instance.backgroundStyle != 0
+			GetComponent<Text>().color = GameData.Instance.backgroundStyle != BackgroundStyle.Default
 				? Color.black : Color.white;
 			if(!GameData.Instance.EndlessMode && !GameData.Instance.TwoPlayersMode)
 			{

@@ -40,12 +40,12 @@ namespace GUI
 				{
 					// The multiplayer start waits a random 2 to 10 seconds. OnBackClick cancels
 					// the pending call.
-					float single = UnityEngine.Random.Range(2f, 10f);
+					float delay = UnityEngine.Random.Range(2f, 10f);
 					this.loadingText.gameObject.SetActive(true);
 					this.startButton.gameObject.SetActive(false);
 					if (this.isNetworkConnected())
 					{
-						base.Invoke("StartMultiplayer", single);
+						base.Invoke("StartMultiplayer", delay);
 						return;
 					}
 					else

@@ -30,7 +30,7 @@ namespace GUI
 			SoundManager.Instance.PlayClick();
 			// Sets the previously selected style's label to black before the index moves.
 			this.buttons[GameData.Instance.backgroundStyle].GetComponentInChildren<Text>().color = Color.black;
-			GameData.Instance.backgroundStyle = 0;
+			GameData.Instance.backgroundStyle = BackgroundStyle.Default;
 			this.SetPointer();
 		}
 

@@ -11,8 +11,8 @@ namespace GUI
 		private void Start()
 		{
 			this.textField = base.GetComponent<Text>();
-			// Classic style (0) gets white text and every other style gets black.
-			this.textField.color = (GameData.Instance.backgroundStyle != 0 ? Color.black : Color.white);
+			// Classic style gets white text and every other style gets black.
+			this.textField.color = (GameData.Instance.backgroundStyle != BackgroundStyle.Default ? Color.black : Color.white);
 		}
 	}
 }

@@ -28,7 +28,7 @@ namespace GUI
 		{
 			this.timeTextField = base.GetComponentInChildren<Text>();
 			this.timeTextField.text = "0.0";
-			this.timeTextField.color = (GameData.Instance.backgroundStyle != 0 ? Color.black : Color.white);
+			this.timeTextField.color = (GameData.Instance.backgroundStyle != BackgroundStyle.Default ? Color.black : Color.white);
 			// The parent must carry a Text, which gets the same colour.
 			base.transform.parent.GetComponent<Text>().color = this.timeTextField.color;
 		}

@@ -90,7 +90,7 @@ public class DamageDealer : MonoBehaviour {
 
 				// The first six types, head to nunchaku, cannot hurt a steel-only receiver; spikes
 				// and later types can.
-				if ((int)damager_type < 6 && coll_dmgr.onlyForSteelArms) {
+				if (damager_type < elements.spikes && coll_dmgr.onlyForSteelArms) {
 					GameObject prtcls = Instantiate (hitParticlesPrefab, hitPos, Quaternion.FromToRotation (Vector3.up, coll.contacts [0].normal));
 					Destroy (prtcls, 1);
 					SoundManager.Instance.PlayNoDamage();
@@ -104,7 +104,7 @@ public class DamageDealer : MonoBehaviour {
                     if (hitTextPrefab)
                     {
                         // A head striking a head gets its own label instead of Head Butt.
-                        if ((int)coll_dmgr.body_part == (int)damager_type && (int)damager_type == 0)
+                        if ((int)coll_dmgr.body_part == (int)damager_type && damager_type == elements.head)
                         {
                             hitString = "Head Bounce";
                         }

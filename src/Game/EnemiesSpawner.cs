@@ -58,8 +58,8 @@ public class EnemiesSpawner : MonoBehaviour {
 					spawnEnem = false;
 				}
 			}
-			foreach (PlayerController enem in plys) {
-				if(Vector2.Distance(enem.transform.position, spawnPoint) < 4.5f) {
+			foreach (PlayerController ply in plys) {
+				if(Vector2.Distance(ply.transform.position, spawnPoint) < 4.5f) {
 					spawnEnem = false;
 				}
 			}
