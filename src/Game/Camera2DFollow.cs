@@ -57,7 +57,7 @@ public class Camera2DFollow : MonoBehaviour
                 m_LookAheadPos = Vector3.MoveTowards(m_LookAheadPos, Vector3.zero, Time.deltaTime * lookAheadReturnSpeed);                
             }
 
-            Vector3 aheadTargetPos = GetVectorPosition() + m_LookAheadPos + Vector3.forward;
+            Vector3 aheadTargetPos = resultVector + m_LookAheadPos + Vector3.forward;
             
             // Keeps the camera's own starting depth so SmoothDamp never pulls it onto the
             // fighters' plane.
